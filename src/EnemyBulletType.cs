@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum EnemyBulletType
+{
+    Mine,
+    GunBullet,
+    Bazooka,
+    Bomb,
+    BombSit,
+    BombPlane,
+    Tank
+}
