@@ -12,7 +12,7 @@ public static class Common {
 	private static int bomb;
 
 	public static bool isPause = false;
-	public static string gameOverCount;
+	public static string gameOverCount = "GameOverCount";
 
 	public static List<Vector2> elip(Vector2 center, float disX, float disY){
 		// The square root is applied to disX, so disX 4 and disY 1 give x from -2 to 2 in 0.1

@@ -40,8 +40,8 @@ public class EnemyGroupScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        listRandom.Remove(null);
-        listAvairibleEnemy.Remove(null);
+        listRandom.RemoveAll(item => item == null);
+        listAvairibleEnemy.RemoveAll(item => item == null);
         if (gateScript && gateScript.planes.Count > 0 && !plane)
         {
             StartCoroutine(AddPlane());

@@ -44,8 +44,8 @@ public class HeroScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		listGrounds.Remove (null);
-		listCollects.Remove (null);
+		listGrounds.RemoveAll (item => item == null);
+		listCollects.RemoveAll (item => item == null);
 		if (listCollects.Count > 0){
 			if (Vector2.Distance (listCollects [0].transform.position, transform.position) > 0.8F)
 			{
