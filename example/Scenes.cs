@@ -70,13 +70,13 @@ public static class Scenes {
 
 	static void BuildGamePlay() {
 		GameObject background = Make("Background", 0, 0, null, "Background");
-		for (float x = -4; x <= 52; x += 4) {
+		for (float x = -4; x <= 52; x += 2) {
 			if (x != 20) {
-				Box(Make("bottom", x, -2, background), 4, 1, false);
+				Box(Make("bottom", x, -2, background), 2, 1, false);
 			}
 		}
 		Make("Bottom", 20, -3.2f).AddComponent<BGTriggerScript>();
-		Box(GameObject.Find("Bottom"), 4, 1, true);
+		Box(GameObject.Find("Bottom"), 2, 1, true);
 
 		BuildHero();
 		BuildCamera();
@@ -115,6 +115,7 @@ public static class Scenes {
 		bomb.AddComponent<AudioSource>();
 		bomb.AddComponent<Animator>();
 		Box(bomb, 0.2f, 0.2f, false);
+		Box(Make("Blast", 0, 0, bomb), 0.3f, 0.3f, true);
 		script.bomClone = Engine.Prefab(bomb);
 
 		GameObject knife = Make("KnifeCheck", -5, -1);

@@ -50,6 +50,10 @@ static class Play {
 		Engine.Run(0.1f);
 	}
 
+	public static GameObject[] All(string name) {
+		return System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), o => o.name == name);
+	}
+
 	public static bool Said(string line) {
 		return Engine.events.Contains(line);
 	}
