@@ -44,10 +44,10 @@ static class Play {
 		Engine.Frame();
 	}
 
-	// Puts the hero down at x on the ground, as a respawn would.
+	// Puts the hero down at x on the ground, as a respawn would, and lets the camera catch up.
 	public static void Put(float x) {
 		Hero.transform.position = new Vector3(x, -1, 0);
-		Engine.Run(0.1f);
+		Engine.Run(Mathf.Abs(x + 1.5f - GameObject.Find("Main Camera").transform.position.x) / 2.5f + 0.1f);
 	}
 
 	public static GameObject[] All(string name) {
