@@ -185,9 +185,9 @@ public static class Scenes {
 			Bullet("SitBomb", EnemyBulletType.BombSit, 1),
 			Bullet("Shell", EnemyBulletType.Tank, 0)
 		};
-		GameObject sign = Make("Sign", 3, -0.5f);
+		GameObject sign = Make("Sign", 8, -0.5f);
 		sign.AddComponent<SpriteRenderer>().enabled = false;
-		Box(Make("marker", 3, -0.5f, sign, "open"), 0.2f, 0.2f, true);
+		Box(Make("marker", 8, -0.5f, sign, "open"), 0.2f, 0.2f, true);
 		Box(Make("Cloud", 5, 0.6f, null, "remove"), 0.4f, 0.3f, true);
 		GameObject bush = Make("Bush", 7, -1.3f);
 		bush.AddComponent<SpriteRenderer>();
@@ -203,7 +203,7 @@ public static class Scenes {
 		ObsScript obs = barrel.AddComponent<ObsScript>();
 		obs.maxStage = 2;
 		obs.heath = 3;
-		obs.listColliderEnable = new List<Collider2D> { Box(barrel, 0.6f, 0.8f, false), Box(barrel, 0.6f, 0.4f, false, 0, -0.2f) };
+		obs.listColliderEnable = new List<Collider2D> { Box(barrel, 0.6f, 0.8f, false), Box(barrel, 0.6f, 0.6f, false, 0, -0.1f) };
 
 		Make("fixoffset_cam", 26, -0.5f).AddComponent<BGUpdateOffsetScript>().maxOffset = new Vector2(46, 0);
 		Box(GameObject.Find("fixoffset_cam"), 0.2f, 3, true);
