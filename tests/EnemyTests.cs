@@ -86,6 +86,7 @@ public class EnemyTests {
 		}, 30);
 		Assert.Equal(46, camera.maxOffset.x);
 		Assert.True(killed >= 3);
+		Assert.Equal(0, group.gateScript == null ? 0 : -1);
 	}
 
 	[Fact]
