@@ -120,7 +120,7 @@ public static class Scenes {
 
 		GameObject knife = Make("KnifeCheck", -5, -1);
 		knife.AddComponent<KnifeCheckScript>();
-		Box(knife, 0.9f, 0.8f, true, -0.45f, 0);
+		Box(knife, 0.5f, 0.8f, true, -0.3f, 0);
 		GameObject care = Make("CareCheck", -5, -1);
 		care.AddComponent<CareCheckScript>();
 		Box(care, 3, 2, true);
@@ -203,7 +203,7 @@ public static class Scenes {
 		ObsScript obs = barrel.AddComponent<ObsScript>();
 		obs.maxStage = 2;
 		obs.heath = 3;
-		obs.listColliderEnable = new List<Collider2D> { Box(barrel, 0.6f, 0.8f, false), Box(barrel, 0.6f, 0.6f, false, 0, -0.1f) };
+		obs.listColliderEnable = new List<Collider2D> { Box(barrel, 0.6f, 0.8f, false), Box(barrel, 0.6f, 0.7f, false, 0, -0.05f) };
 
 		Make("fixoffset_cam", 26, -0.5f).AddComponent<BGUpdateOffsetScript>().maxOffset = new Vector2(46, 0);
 		Box(GameObject.Find("fixoffset_cam"), 0.2f, 3, true);
@@ -243,17 +243,17 @@ public static class Scenes {
 		gateScript.numberEnemy = 3;
 		gateScript.numberInScreen = 2;
 		gateScript.timeEnemyEnter = 1.5f;
-		gateScript.planes.Add(new GateRandomEnemyScript.PlaneEnter { plane = Engine.Prefab(plane), timeDelay = 2, deltaY = 1.8f });
+		gateScript.planes.Add(new GateRandomEnemyScript.PlaneEnter { plane = Engine.Prefab(plane), timeDelay = 2, deltaY = 0.45f });
 		gateScript.tanks.Add(new GateRandomEnemyScript.TankEnter { tank = tank, timeDelay = 3 });
 
-		GameObject boss = Make("Boss", 44, -0.9f, null, "Boss");
+		GameObject boss = Make("Boss", 30, -0.9f, null, "Boss");
 		Body(boss, false);
 		Box(boss, 1.2f, 1.2f, false);
 		BossScript bossScript = boss.AddComponent<BossScript>();
-		bossScript.spriteRenderer = Sprite(Make("Sprite", 44, -0.9f, boss));
+		bossScript.spriteRenderer = Sprite(Make("Sprite", 30, -0.9f, boss));
 		bossScript.listGunEX = new List<GameObject>();
 		for (int i = 0; i < 5; i++) {
-			GameObject gun = Make("Gun" + i, 43.4f, -0.6f + i * 0.2f, boss);
+			GameObject gun = Make("Gun" + i, 29.4f, -0.6f + i * 0.2f, boss);
 			gun.AddComponent<Animator>();
 			bossScript.listGunEX.Add(gun);
 		}

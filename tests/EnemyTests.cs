@@ -134,7 +134,7 @@ public class EnemyTests {
 	public void J18_BossWakesAndThrowsMissilesThatKillTheHero() {
 		HeroScript hero = Play.Game();
 		BossScript boss = GameObject.FindGameObjectWithTag("Boss").GetComponent<BossScript>();
-		Play.Put(40);
+		Play.Put(24);
 		Assert.True(boss.isActive);
 		Until(() => Play.All("FollowBomb").Length == 4, 15);
 		Until(() => hero.isDie, 3);
@@ -152,7 +152,6 @@ public class EnemyTests {
 		Assert.Equal(2, obs.stage);
 		Assert.False(obs.listColliderEnable[0].enabled);
 		Assert.True(obs.listColliderEnable[1].enabled);
-		Engine.SetAxis("Vertical", -1);
 		for (int i = 0; i < 3; i++) {
 			Play.Press("Fire");
 		}
