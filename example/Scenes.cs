@@ -145,13 +145,18 @@ public static class Scenes {
 		Box(zone, width, height, true);
 	}
 
-	static GameObject Bullet(string name, EnemyBulletType type, float gravityScale) {
-		GameObject bullet = Make(name, 0, 0);
-		bullet.AddComponent<EnemyBulletScript>().type = type;
+	static T Projectile<T>(string name, float gravityScale, float size, bool trigger) where T : MonoBehaviour {
+		GameObject bullet = Engine.Prefab(Make(name, 0, 0));
 		Body(bullet, false, gravityScale);
 		bullet.AddComponent<Animator>();
-		Box(bullet, 0.2f, 0.2f, true);
-		return Engine.Prefab(bullet);
+		Box(bullet, size, size, trigger);
+		return bullet.AddComponent<T>();
+	}
+
+	static GameObject Bullet(string name, EnemyBulletType type, float gravityScale) {
+		EnemyBulletScript bullet = Projectile<EnemyBulletScript>(name, gravityScale, 0.2f, true);
+		bullet.type = type;
+		return bullet.gameObject;
 	}
 
 	static List<GameObject> soldierBullets;
@@ -262,12 +267,9 @@ public static class Scenes {
 	}
 
 	static GameObject BossBullet(string name, BossBulletType type, float gravityScale, bool trigger) {
-		GameObject bullet = Make(name, 0, 0);
-		bullet.AddComponent<BossBulletScript>().type = type;
-		Body(bullet, false, gravityScale);
-		bullet.AddComponent<Animator>();
-		Box(bullet, 0.3f, 0.3f, trigger);
-		return Engine.Prefab(bullet);
+		BossBulletScript bullet = Projectile<BossBulletScript>(name, gravityScale, 0.3f, trigger);
+		bullet.type = type;
+		return bullet.gameObject;
 	}
 
 	static void BuildCanvas() {
