@@ -109,6 +109,6 @@ public static class Program {
 	}
 
 	static string Alive(GameObject o) {
-		return o ? "alive" + o.transform.position : "none";
+		return o ? "alive at " + o.transform.position : "none";
 	}
 }

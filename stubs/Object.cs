@@ -39,10 +39,6 @@ namespace UnityEngine {
 			return RuntimeHelpers.GetHashCode(this);
 		}
 
-		public override string ToString() {
-			return name;
-		}
-
 		public static T Instantiate<T>(T original) where T : Object {
 			return Engine.Clone(original);
 		}

@@ -21,7 +21,7 @@ namespace UnityEngine {
 		}
 
 		public void MoveRotation(float angle) {
-			transform.rotation = Quaternion.Euler(0, 0, angle);
+			transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
 		}
 	}
 
@@ -65,7 +65,6 @@ namespace UnityEngine {
 
 	public class Collision2D {
 		public GameObject gameObject { get; internal set; }
-		public Collider2D collider { get; internal set; }
 	}
 
 	public static class Physics2D {
@@ -164,7 +163,7 @@ namespace UnityEngine {
 		}
 
 		static void Deliver(Collider2D self, Collider2D other, bool trigger, string phase) {
-			object argument = trigger ? other : new Collision2D { gameObject = other.gameObject, collider = other };
+			object argument = trigger ? other : new Collision2D { gameObject = other.gameObject };
 			string message = (trigger ? "OnTrigger" : "OnCollision") + phase + "2D";
 			Engine.SendMessage(self.gameObject, message, argument);
 			Rigidbody2D body = self.attachedRigidbody;
