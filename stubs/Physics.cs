@@ -96,7 +96,8 @@ namespace UnityEngine {
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider2D a = colliders[i];
 					Collider2D b = colliders[j];
-					if (!ReferenceEquals(bodies[a], bodies[b]) && Overlap(a, b).x >= -1e-4f && Overlap(a, b).y >= -1e-4f) {
+					Vector2 overlap = Overlap(a, b);
+					if (!ReferenceEquals(bodies[a], bodies[b]) && overlap.x >= -1e-4f && overlap.y >= -1e-4f) {
 						current.Add(contacts.Contains((b, a)) ? (b, a) : (a, b));
 					}
 				}
