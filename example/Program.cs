@@ -27,6 +27,10 @@ public static class Program {
 	}
 
 	static bool Play(string step) {
+		string[] held = step.Split('+', 2);
+		if (held.Length > 1) {
+			return Hold(held[0], () => Play(held[1]));
+		}
 		string[] parts = step.Split(':', 2);
 		string name = parts[0];
 		float seconds = 0.5f;
@@ -39,12 +43,12 @@ public static class Program {
 				return true;
 			case "left":
 			case "right":
-				Hold("Horizontal", name == "left" ? -1 : 1, seconds);
-				return true;
 			case "up":
 			case "down":
-				Hold("Vertical", name == "down" ? -1 : 1, seconds);
-				return true;
+				return Hold(name, () => {
+					Engine.Run(seconds);
+					return true;
+				});
 			case "jump":
 			case "fire":
 			case "bomb":
@@ -66,10 +70,16 @@ public static class Program {
 		return false;
 	}
 
-	static void Hold(string axis, float value, float seconds) {
-		Engine.SetAxis(axis, value);
-		Engine.Run(seconds);
+	// Holds a direction (left, right, up, down) for the whole of a step, then lets go.
+	static bool Hold(string direction, Func<bool> step) {
+		string axis = direction == "left" || direction == "right" ? "Horizontal" : direction == "up" || direction == "down" ? "Vertical" : null;
+		if (axis == null) {
+			return false;
+		}
+		Engine.SetAxis(axis, direction == "left" || direction == "down" ? -1 : 1);
+		bool known = step();
 		Engine.SetAxis(axis, 0);
+		return known;
 	}
 
 	// Clicks the button of that name on the screen that is open, as the engine would.
@@ -91,8 +101,8 @@ public static class Program {
 		if (Engine.sceneName == "MenuScene") {
 			MainMenuCamera tour = GameObject.Find("Main Camera").GetComponent<MainMenuCamera>();
 			int holes = Array.FindAll(tour.listBuletHole, o => o.activeSelf).Length;
-			return string.Format("{0} camera={1} icon={2} holes={3} AudioKey={4} volume={5}", common, tour.transform.position,
-				tour.iconPress.color, holes, PlayerPrefs.GetInt(Common.audioKey), AudioListener.volume);
+			return string.Format("{0} camera={1} icon={2} holes={3} AudioKey={4} volume={5} sound={6}", common, tour.transform.position,
+				tour.iconPress.color, holes, PlayerPrefs.GetInt(Common.audioKey), AudioListener.volume, SoundSprite());
 		}
 		GameObject hero = GameObject.Find("Character");
 		CameraScript camera = GameObject.Find("Main Camera").GetComponent<CameraScript>();
@@ -100,12 +110,21 @@ public static class Program {
 		int soldiers = Array.FindAll(GameObject.FindGameObjectsWithTag("Enemy"), o => !o.GetComponent<EnemyScript>().isDie).Length;
 		string layers = (canvas.pauseLayer.activeSelf ? "pause " : "") + (canvas.gameOverLayer.activeSelf ? "gameover " : "")
 			+ (canvas.rateLayer && canvas.rateLayer.activeSelf ? "rate " : "");
-		return string.Format("{0} hero={1} top={2} bottom={3} health={4} bombs={5} camera.x={6:0.00} maxOffset.x={7:0.00} soldiers={8} plane={9} tank={10} boss={11} layers=[{12}] AudioKey={13} RatedKey={14} gameOvers={15}",
+		if (canvas.pauseLayer.activeSelf) {
+			layers += "sound=" + SoundSprite();
+		}
+		return string.Format("{0} hero={1} top={2} bottom={3} health={4} bombs={5} hud=[{6}|{7}] camera.x={8:0.00} maxOffset.x={9:0.00} soldiers={10} plane={11} tank={12} boss={13} layers=[{14}] AudioKey={15} RatedKey={16} gameOvers={17}",
 			common, hero.transform.position, hero.GetComponent<HeroScript>().topBody.GetComponent<HeroTopScript>().state,
 			hero.GetComponent<HeroScript>().bottomBody.GetComponent<HeroBottomScript>().state, Common.GetHeath(), Common.GetBomb(),
-			camera.transform.position.x, camera.maxOffset.x, soldiers, Alive(GameObject.Find("Plane")), Alive(GameObject.Find("Tank")),
+			canvas.textHeath.text, canvas.textBomb.text, camera.transform.position.x, camera.maxOffset.x, soldiers, Alive(GameObject.Find("Plane")), Alive(GameObject.Find("Tank")),
 			Alive(GameObject.FindGameObjectWithTag("Boss")), layers.Trim(), PlayerPrefs.GetInt(Common.audioKey),
 			PlayerPrefs.GetInt(Common.rateKey), PlayerPrefs.GetInt(Common.gameOverCount));
+	}
+
+	// The name of the sprite that the Sound button on the open screen shows.
+	static string SoundSprite() {
+		Sprite sprite = GameObject.Find("Sound").GetComponent<Image>().sprite;
+		return sprite ? sprite.name : "none";
 	}
 
 	static string Alive(GameObject o) {
