@@ -43,7 +43,7 @@ public class EnemyBulletScript : MonoBehaviour {
 				if (type == EnemyBulletType.Bazooka) {
 					StartCoroutine (MineExplosive (0.4f));
 				}
-				if(type == EnemyBulletType.Bomb){
+				if(type == EnemyBulletType.BombSit){
 					StartCoroutine (MineExplosive(0.2f));
 				}
 				if(type == EnemyBulletType.BombPlane){

@@ -504,7 +504,10 @@ public class EnemyScript : MonoBehaviour
     IEnumerator KillHero(float delay)
     {
         yield return new WaitForSeconds(delay);
-        this.heroScript.Die();
+        if (!this.isDie)
+        {
+            this.heroScript.Die();
+        }
     }
 
     private void OnTriggerEnter2D(Collider2D coll)

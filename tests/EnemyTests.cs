@@ -33,6 +33,15 @@ public class EnemyTests {
 		Until(() => GameObject.Find("ShotGunBullet(Clone)"), 10);
 		Assert.Equal(1, soldier.transform.localScale.x);
 		Assert.Equal(new Vector2(-4, 0), GameObject.Find("ShotGunBullet(Clone)").GetComponent<Rigidbody2D>().velocity);
+
+		// Shot dead while its knife is on the way, it kills no one.
+		Play.Game();
+		soldier = Play.Get<EnemyScript>("Soldier");
+		Play.Put(5.4f);
+		Until(() => soldier.enemySprite.GetComponent<Animator>().triggers.Contains("knife"), 10);
+		soldier.Hit(10);
+		Engine.Run(0.5f);
+		Assert.False(Play.Hero.isDie);
 	}
 
 	[Fact]
