@@ -14,16 +14,15 @@ public class BGUpdateOffsetScript : MonoBehaviour {
 		}
 		if ((coll.gameObject.name == "Open" && name == "fixoffset_cam") || (coll.gameObject.name == "Character" && name == "fixoffset_character")) {
 
-			BGUpdateOffsetScript hero = GetComponent<BGUpdateOffsetScript> ();
 			CameraScript cameraScript = GameObject.Find ("Main Camera").GetComponent<CameraScript> ();
 			Vector2 tmp = cameraScript.maxOffset;
 			// Only positive components replace the camera's maxOffset, so maxOffset (12, 0) turns
 			// (5000.06, -0.15) into (12, -0.15).
-			if (hero.maxOffset.x > 0) {
-				tmp.x = hero.maxOffset.x;
+			if (maxOffset.x > 0) {
+				tmp.x = maxOffset.x;
 			}
-			if (hero.maxOffset.y > 0) {
-				tmp.y = hero.maxOffset.y;
+			if (maxOffset.y > 0) {
+				tmp.y = maxOffset.y;
 			}
 			cameraScript.maxOffset = tmp;
 			Destroy (gameObject);

@@ -42,8 +42,7 @@ public class CameraScript : MonoBehaviour {
 
 		// MoveTowards limits motion to 2.5 units per second, so jumps in maxOffset set by
 		// BGUpdateOffsetScript are eased in.
-		Vector3 newTransform = Vector3.MoveTowards (curTransform, updateTransform, speed);
-		transform.position = newTransform;
+		transform.position = Vector3.MoveTowards (curTransform, updateTransform, speed);
 
 		//Add minOffset x
 		minOffset.x = Mathf.Max (minOffset.x, updateTransform.x);

@@ -422,8 +422,7 @@ public class EnemyScript : MonoBehaviour
                 sc.StartFly(this.gunExplosive.transform.position, speed, new Vector3(this.gunExplosiveScale, this.gunExplosiveScale, 1), new Vector3(0, 0, 0));
             } else
             {
-                Vector3 pos = this.hero.position;
-                sc.BombStart(this.gunExplosive.transform.position, pos, 45);
+                sc.BombStart(this.gunExplosive.transform.position, this.hero.position, 45);
             }
         }
     }

@@ -68,9 +68,7 @@ public class MainMenuCamera : MonoBehaviour
         }
         else
         {
-            Vector3 localPosition = Vector3.MoveTowards(transform.position, new Vector3(position.x, position.y, transform.position.z), speed * Time.deltaTime);
-        
-            transform.position = localPosition;
+            transform.position = Vector3.MoveTowards(transform.position, new Vector3(position.x, position.y, transform.position.z), speed * Time.deltaTime);
         }
 
         // Half of deltaTime per step makes each fade last about two seconds, and starting from the

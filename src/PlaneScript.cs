@@ -72,7 +72,7 @@ public class PlaneScript : MonoBehaviour {
 
     IEnumerator Bomb(float delay, float delta) {
         yield return new WaitForSeconds(delay);
-        GameObject gm = Instantiate(bombClone) as GameObject;
+        GameObject gm = Instantiate(bombClone);
         EnemyBulletScript sc = gm.GetComponent<EnemyBulletScript>();
         Vector3 pos = transform.position;
         pos.x += Random.Range(-0.1f, 0.1f);

@@ -135,8 +135,7 @@ public class TankScript : MonoBehaviour {
         if (explosive) {
             gunExplosiveAnimator.SetTrigger("explosive");
         }
-        GameObject clone = bulletClones;
-        GameObject gm = Instantiate(clone) as GameObject;
+        GameObject gm = Instantiate(bulletClones);
         EnemyBulletScript sc = gm.GetComponent<EnemyBulletScript>();
         sc.StartFly(gunExplosive.transform.position, speed, new Vector3(gunExplosiveScale, gunExplosiveScale, 1), new Vector3(0, 0, 0));
     }
