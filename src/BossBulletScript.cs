@@ -50,7 +50,7 @@ public class BossBulletScript : MonoBehaviour {
 				timeCount += Time.deltaTime;
 			} else {
 				GameObject hero = GameObject.FindGameObjectWithTag("Hero");
-				Vector3 direction = hero.transform.position;
+				Vector3 target = hero.transform.position;
 				// heroDie latches: once the hero reports isDie, the missile keeps heading for the
 				// shifted point even if the flag later clears.
 				if(!heroDie){
@@ -60,20 +60,20 @@ public class BossBulletScript : MonoBehaviour {
 					}
 				}
 				if(heroDie){
-					direction.x += posOutScreen.x;
-					direction.y += posOutScreen.y;
+					target.x += posOutScreen.x;
+					target.y += posOutScreen.y;
 				}
-				direction.y += offsetY;
-				float range = 1.1f;
-				Vector3 directionRotate = (direction) - transform.position;
+				target.y += offsetY;
+				float speed = 1.1f;
+				Vector3 direction = target - transform.position;
 				// Atan2 gives the angle toward the target, and the extra 180 degrees flips it, so
 				// a target straight to the right gives 0 + 180 = 180.
-				float angle = Mathf.Atan2(directionRotate.y, directionRotate.x) * Mathf.Rad2Deg + 180;
+				float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg + 180;
 				rigid.MoveRotation(angle);
 
-				//Move to direction
-				Vector3 posHero = Vector3.MoveTowards(transform.position,direction,range * Time.deltaTime);
-				rigid.MovePosition(posHero);
+				//Move to target
+				Vector3 nextPosition = Vector3.MoveTowards(transform.position,target,speed * Time.deltaTime);
+				rigid.MovePosition(nextPosition);
 			}
 
 		}

@@ -109,10 +109,10 @@ public class BossScript : MonoBehaviour {
 	void NextStage(){
 		if (level == 1) {
 			
-			float number = UnityEngine.Random.Range(0, 3.0f);
+			float roll = UnityEngine.Random.Range(0, 3.0f);
 			// The roll is uniform over 0 to 3, so a bomb is chosen about two times in three and
 			// missiles otherwise.
-			if(number >= 1f){
+			if(roll >= 1f){
 				Bomb ();
 			} else {
 				Rocket ();

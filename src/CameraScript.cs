@@ -30,22 +30,22 @@ public class CameraScript : MonoBehaviour {
 
 	void FixedUpdate () {
 		//Update view
-		Vector3 curTransform = transform.position;
-		Vector3 updateTransform = curTransform;
+		Vector3 curPosition = transform.position;
+		Vector3 targetPosition = curPosition;
 		float speed = 2.5f * Time.deltaTime;
 
-		updateTransform.x = heroTranform.position.x - offsetX;
-		updateTransform.x =	Mathf.Min (Mathf.Max (minOffset.x, updateTransform.x), maxOffset.x);
-		if(curTransform.y != maxOffset.y){
-			updateTransform.y = maxOffset.y;
+		targetPosition.x = heroTranform.position.x - offsetX;
+		targetPosition.x =	Mathf.Min (Mathf.Max (minOffset.x, targetPosition.x), maxOffset.x);
+		if(curPosition.y != maxOffset.y){
+			targetPosition.y = maxOffset.y;
 		}
 
 		// MoveTowards limits motion to 2.5 units per second, so jumps in maxOffset set by
 		// BGUpdateOffsetScript are eased in.
-		transform.position = Vector3.MoveTowards (curTransform, updateTransform, speed);
+		transform.position = Vector3.MoveTowards (curPosition, targetPosition, speed);
 
 		//Add minOffset x
-		minOffset.x = Mathf.Max (minOffset.x, updateTransform.x);
+		minOffset.x = Mathf.Max (minOffset.x, targetPosition.x);
 	}
 
 	void OnCollisionEnter2D(Collision2D coll){		

@@ -103,11 +103,11 @@ public class EnemyBulletScript : MonoBehaviour {
 		rigid = GetComponent<Rigidbody2D>();
 		if(rigid){
 			// A NaN result leaves the body's velocity unchanged and skips the spin.
-			Vector2 p = BallisticVel(toPoint, angle, rigid.gravityScale);
+			Vector2 velocity = BallisticVel(toPoint, angle, rigid.gravityScale);
 
-			if(!(float.IsNaN(p.x)) && !float.IsNaN(p.y))
+			if(!(float.IsNaN(velocity.x)) && !float.IsNaN(velocity.y))
 			{
-				rigid.velocity = p;
+				rigid.velocity = velocity;
 				rigid.AddTorque(200);
 			}
 

@@ -59,13 +59,13 @@ public class EnemyGroupScript : MonoBehaviour
             timeCount += Time.deltaTime;
             if (timeCount > gateScript.timeEnemyEnter)
             {
-                int iRandomSize = UnityEngine.Random.Range(0, 2);
-                float posX = iRandomSize == 0 ? 6 : -6;
+                int randomSide = UnityEngine.Random.Range(0, 2);
+                float posX = randomSide == 0 ? 6 : -6;
                 AddEnemy(posX);
                 int random = UnityEngine.Random.Range(0, 5);
                 if (random == 2)
                 {
-                    posX += (iRandomSize == 0 ? 0.4f : -0.4f);
+                    posX += (randomSide == 0 ? 0.4f : -0.4f);
                     AddEnemy(posX);
                 }
                 timeCount = 0;

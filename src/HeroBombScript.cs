@@ -7,27 +7,27 @@ public class HeroBombScript : MonoBehaviour
 
     public AudioClip bombEXClip;
 
-    private int number = 0;
+    private int collisionCount = 0;
 
     public Rigidbody2D rigid;
 
     private void OnCollisionEnter2D(Collision2D coll)
     {
-        number++;
+        collisionCount++;
         rigid.angularVelocity = 0;
         if (coll.gameObject.tag == "Enemy")
         {
             EnemyScript sc = coll.gameObject.GetComponent<EnemyScript>();
             sc.Hit(3);
-            number = 3;
+            collisionCount = 3;
         }
         if (coll.gameObject.tag == "Boss")
         {
             BossScript sc = coll.gameObject.GetComponent<BossScript>();
             sc.Hit(3);
-            number = 3;
+            collisionCount = 3;
         }
-        if (number == 3)
+        if (collisionCount == 3)
         {
             BombEX();
         }
@@ -46,7 +46,7 @@ public class HeroBombScript : MonoBehaviour
             EnemyScript sc = coll.gameObject.GetComponent<EnemyScript>();
             if (!sc.isDie) {
                 sc.Hit(3);
-                number = 3;
+                collisionCount = 3;
                 BombEX();
             }
         }
@@ -63,7 +63,7 @@ public class HeroBombScript : MonoBehaviour
         {
             ObsScript sc = coll.gameObject.GetComponent<ObsScript>();
             sc.Hit(3);
-            number = 3;
+            collisionCount = 3;
             BombEX();
         }
     }

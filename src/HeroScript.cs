@@ -342,7 +342,7 @@ public class HeroScript : MonoBehaviour {
 		Vector3 position = transform.position;
 
 		GameObject[] gmRoots = GameObject.FindGameObjectsWithTag ("Background");
-		float distanceDeta = 1000F;
+		float nearestDistance = 1000F;
 		for(int i = 0; i < gmRoots.Length; i ++)
 		{
 			GameObject gmRoot = gmRoots[i];
@@ -352,9 +352,9 @@ public class HeroScript : MonoBehaviour {
 				if (bottomObj.name == "bottom") {
 					if (bottomObj.transform.position.x > transform.position.x) {
 						float distance = bottomObj.transform.position.x - transform.position.x;
-						if (distance > 0 && distance < distanceDeta) {
+						if (distance > 0 && distance < nearestDistance) {
 							position.x = bottomObj.transform.position.x;
-							distanceDeta = distance;
+							nearestDistance = distance;
 						}
 					}
 				}

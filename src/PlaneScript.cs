@@ -45,10 +45,10 @@ public class PlaneScript : MonoBehaviour {
 
         Vector3 pos = transform.position;
         Vector3 target = hero.position;
-        Vector3 posOffset = Vector3.MoveTowards(pos, target, speed * Time.deltaTime);
-        transform.position = new Vector3(posOffset.x, transform.position.y, transform.position.z);
-        float val = Mathf.Abs(hero.position.x - transform.position.x);
-        if (val < 0.2f) {
+        Vector3 nextPosition = Vector3.MoveTowards(pos, target, speed * Time.deltaTime);
+        transform.position = new Vector3(nextPosition.x, transform.position.y, transform.position.z);
+        float distanceX = Mathf.Abs(hero.position.x - transform.position.x);
+        if (distanceX < 0.2f) {
             timeCount += Time.deltaTime;
             if (timeCount > 0.01f) {
                 Bomb();

@@ -76,9 +76,9 @@ public class TankScript : MonoBehaviour {
 
         timeCount += Time.deltaTime;
         if (timeCount >= randomTimeChangeStage) {
-            float stagePos1 = mainCamera.transform.position.x;
-            float stagePos2 = transform.position.x;
-            if (stagePos2 > stagePos1 - 4.5f && stagePos2 < stagePos1 + 4.5f) {
+            float camPosX = mainCamera.transform.position.x;
+            float posX = transform.position.x;
+            if (posX > camPosX - 4.5f && posX < camPosX + 4.5f) {
                 NextStage();
                 RandomTimeChangeStage();
             }
